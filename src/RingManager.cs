@@ -118,7 +118,6 @@ public class RingManager : MonoBehaviour {
             }
             if ((closest.transform.position - transform.position).magnitude < distanceThresholdForHit)
             {
-                OnHitUnityEvent.Invoke();
                 if (closest.GetComponent<SpriteRenderer>())
                 {
                     targetSpriteRen = closest.GetComponent<SpriteRenderer>();
@@ -131,6 +130,7 @@ public class RingManager : MonoBehaviour {
                 {
                     targetHit = closest.GetComponent<Target>();
                 }
+                OnHitUnityEvent.Invoke();
                 StartCoroutine(LerpToTarget(closest.transform));
             } else if((closest.transform.position - transform.position).magnitude < distanceThresholdForRicochet)
             {
