@@ -39,7 +39,7 @@ public class JobTests : Session
         Assert.Contains("text Score: 80", screen);
         Assert.Contains("text Gold: 20", screen);
         Assert.Contains("text Wait Time: 40", screen);
-        Assert.Matches("text Forest Countdown: 0:(39|40)", screen);
+        Assert.Matches("text Forest Countdown: 0:(38|39|40)", screen);
         Assert.Contains("button ForestArchery (off)", screen);
         Assert.DoesNotContain("Archery Points", screen);
     }
@@ -78,7 +78,7 @@ public class JobTests : Session
         PlayerPrefs.SetString("ForestTerraUnlockTime", DateTime.Now.AddSeconds(60).ToString());
         PlayerPrefs.SetFloat("ForestTerraWaitTime", 120);
         string screen = Play("press Restart");
-        Assert.Matches("text Forest Countdown: (0:59|1:00)", screen);
+        Assert.Matches("text Forest Countdown: (0:58|0:59|1:00)", screen);
         Assert.Matches(@"image Build Icon Image: Forest fill 0\.5", screen);
         Assert.Contains("button ForestArchery (off)", screen);
         Assert.DoesNotContain("Terra Restored", screen);

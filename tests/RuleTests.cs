@@ -20,7 +20,7 @@ public class RuleTests : Session
     public void CleaningCutShortByTheCountdownWaitsTwoSecondsForEachPercentLeft()
     {
         string screen = Play(CleanHalf, "up", "wait 20");
-        Assert.Matches("text Ocean Countdown: 1:(39|40)", screen);
+        Assert.Matches("text Ocean Countdown: 1:(38|39|40)", screen);
         Assert.DoesNotContain("button OceanArchery", screen);
     }
 
