@@ -10,6 +10,12 @@ public class MoveWithDrag : MonoBehaviour {
         TouchInputManager.OnSingleTouchDrag+=Move;
     }
 
+    void OnDisable()
+    {
+        TouchInputManager.OnSingleTouchStart-=CheckIfTouchIsOnObject;
+        TouchInputManager.OnSingleTouchDrag-=Move;
+    }
+
     //The object can be moved only by a touch that starts on its collider
     void CheckIfTouchIsOnObject()
     {

@@ -157,5 +157,7 @@ public class JobTests : Session
         Assert.Contains("sprite Globe at (1.00, 3.00)", Play("down 924 1728", "move 732 1536", "up"));
         Assert.Contains("sprite Globe at (1.00, 3.00)", Play("down 100 100", "move 200 200", "up"));
         Assert.Contains("text Countdown: 0:19", Play("press OceanClean", "down 100 100", "wait 1", "up"));
+
+        Assert.Contains("sprite Globe at (1.00, 3.00)", Play("press Restart", "down 924 1728", "move 732 1536", "up"));
     }
 }

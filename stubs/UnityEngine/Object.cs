@@ -166,10 +166,13 @@ namespace UnityEngine
         internal bool awoken, live, started;
 
         public GameObject gameObject { get; internal set; }
-        public Transform transform => gameObject.transform;
+        public Transform transform => Alive().gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
 
-        public T GetComponent<T>() => gameObject.GetComponent<T>();
+        public T GetComponent<T>() => Alive().gameObject.GetComponent<T>();
+
+        // A script that still reaches into a destroyed component fails, as in Unity
+        private Component Alive() => destroyed ? throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it.") : this;
 
         // Searches this object and its children, active ones only, parents first
         public T GetComponentInChildren<T>()
@@ -207,6 +210,11 @@ namespace UnityEngine
         }
 
         public static void print(object message) => Console.WriteLine(message);
+    }
+
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
