@@ -153,7 +153,7 @@ public class RingManager : MonoBehaviour {
         hasHitTarget = true;
         while(transform.position != target.position)
         {
-            transform.position = Vector2.Lerp(transform.position, target.position, Time.deltaTime * targetLerpSpeed);
+            transform.position = Vector3.Lerp(transform.position, target.position, Time.deltaTime * targetLerpSpeed);
             yield return null;
         }
         ActivateTarget();

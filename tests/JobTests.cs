@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -57,6 +58,10 @@ public class JobTests : Session
         Assert.Contains("image Ring Shot 1: hit", screen);
         Assert.Contains("sprite Ring Target 1 Popup", screen);
         Assert.Matches(@"sprite Ring Target 1 at .* order 0", screen);
+
+        var target = Host.Active<Target>().First(t => t.name == "Ring Target 1").transform;
+        target.position = new Vector3(target.position.x, target.position.y, .1f);//a target a little in front of the rest
+        Assert.Contains("text Ring Points: 40", Play("down 540 288", "move 540 720", "up", "wait 6"));
     }
 
     [Fact]
