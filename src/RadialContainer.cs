@@ -41,6 +41,9 @@ public class RadialContainer : MonoBehaviour
 
     private void OnEnable()
     {
+        if(rotatesWithInputSwipe)
+            TouchInputManager.OnSingleTouchDragRelease += Rotate;
+
         if(hasCreated)
             return;
 
@@ -60,9 +63,6 @@ public class RadialContainer : MonoBehaviour
 
         //point radial container right direction
         transform.right = directionToFaceAfterPopulating;
-
-        if(rotatesWithInputSwipe)
-            TouchInputManager.OnSingleTouchDragRelease += Rotate;
 
         hasCreated = true;
     }

@@ -116,6 +116,12 @@ public class JobTests : Session
         Assert.Matches(@"image Planets: none fill 1\.00 at \(540\.00, 1460\.00\) scale \(1\.4", screen);
         Assert.Contains("animator Title: Zoom 0.00 Idle True", screen);
 
+        var orbit = UnityEngine.Object.FindObjectOfType<RadialContainer>().gameObject;
+        orbit.SetActive(false);
+        orbit.SetActive(true);
+        screen = Play("down 300 960", "move 700 960", "up", "wait 2");
+        Assert.Matches(@"image Settings: none fill 1\.00 at \(540\.00, 1460\.00\) scale \(1\.4", screen);
+
         screen = Play("press ZoomIn");
         Assert.Contains("animator Title: Zoom 1.00 Idle False", screen);
         Assert.DoesNotContain("image Play", screen);
