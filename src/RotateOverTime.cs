@@ -13,8 +13,8 @@ public class RotateOverTime : MonoBehaviour
     // Update is called once per frame
     void Update ()
     {
-        transform.eulerAngles = new Vector3(rotateAboutX? (Mathf.Clamp(transform.eulerAngles.x + Time.deltaTime * rotationMultiplier, minRotation, maxRotation)) : transform.eulerAngles.x,
-            rotateAboutY ? (Mathf.Clamp(transform.eulerAngles.y + Time.deltaTime * rotationMultiplier, minRotation, maxRotation)) : transform.eulerAngles.y,
-             rotateAboutZ ? (Mathf.Clamp(transform.eulerAngles.z + Time.deltaTime * rotationMultiplier, minRotation, maxRotation)) : transform.eulerAngles.z);
+        transform.eulerAngles = new Vector3(rotateAboutX? (Mathf.Clamp(Mathf.DeltaAngle(0, transform.eulerAngles.x) + Time.deltaTime * rotationMultiplier, minRotation, maxRotation)) : transform.eulerAngles.x,
+            rotateAboutY ? (Mathf.Clamp(Mathf.DeltaAngle(0, transform.eulerAngles.y) + Time.deltaTime * rotationMultiplier, minRotation, maxRotation)) : transform.eulerAngles.y,
+             rotateAboutZ ? (Mathf.Clamp(Mathf.DeltaAngle(0, transform.eulerAngles.z) + Time.deltaTime * rotationMultiplier, minRotation, maxRotation)) : transform.eulerAngles.z);
     }
 }

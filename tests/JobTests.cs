@@ -170,5 +170,7 @@ public class JobTests : Session
         Assert.Contains("text Countdown: 0:19", Play("press OceanClean", "down 100 100", "wait 1", "up"));
 
         Assert.Contains("sprite Globe at (1.00, 3.00)", Play("press Restart", "down 924 1728", "move 732 1536", "up"));
+        UnityEngine.Object.FindObjectOfType<RotateOverTime>().transform.eulerAngles = new Vector3(0, 0, -30);//a globe that starts turned back
+        Assert.Contains("angle 335", Play("wait 0.1"));
     }
 }

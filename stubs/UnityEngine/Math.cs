@@ -153,6 +153,12 @@ namespace UnityEngine
     {
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
         public static float Abs(float value) => MathF.Abs(value);
+        // The turn from current to target, between -180 and 180 degrees
+        public static float DeltaAngle(float current, float target)
+        {
+            float delta = (target - current) % 360;
+            return delta > 180 ? delta - 360 : delta <= -180 ? delta + 360 : delta;
+        }
     }
 
     public struct LayerMask
