@@ -13,7 +13,7 @@ public class MiniGameManager : MonoBehaviour
     [SerializeField] private GameObject CleaningMiniGame;
     [SerializeField] private UnityEvent onFirstSetUnlockableUnityEvent;
     private UnlockableObject currentUnlockable;
-    private GameObject currenMiniGameObject;
+    private GameObject currentMiniGameObject;
     [SerializeField] private List<GameObject> objectsToEnableAfterGame = new List<GameObject>();
 
     private void Awake()
@@ -44,7 +44,7 @@ public class MiniGameManager : MonoBehaviour
      */
     public void ToggleArcheryGame(bool isActive)
     {
-        currenMiniGameObject = ArcheryMiniGame;
+        currentMiniGameObject = ArcheryMiniGame;
         ArcheryMiniGame.SetActive(isActive);
         currentShotMiniGame = ArcheryMiniGame.GetComponent<LimitedShotGameManager>();
         if (isActive) currentShotMiniGame.OnRoundFinish +=SetWaitTimeToUnlock;
@@ -52,7 +52,7 @@ public class MiniGameManager : MonoBehaviour
 
     public void ToggleRingTossGame(bool isActive)
     {
-        currenMiniGameObject = RingTossMiniGame;
+        currentMiniGameObject = RingTossMiniGame;
         RingTossMiniGame.SetActive(isActive);
         currentShotMiniGame = RingTossMiniGame.GetComponent<LimitedShotGameManager>();
         if (isActive) currentShotMiniGame.OnRoundFinish += SetWaitTimeToUnlock;
@@ -60,7 +60,7 @@ public class MiniGameManager : MonoBehaviour
 
     public void ToggleCleaningGame(bool isActive)
     {
-        currenMiniGameObject = CleaningMiniGame;
+        currentMiniGameObject = CleaningMiniGame;
         CleaningMiniGame.SetActive(isActive);
         if (isActive) CleaningMiniGame.GetComponent<TrackObjectsDestroyed>().OnRoundFinish += SetWaitTimeToMakeAvailable;
     }
@@ -98,7 +98,7 @@ public class MiniGameManager : MonoBehaviour
         TimeSpan timeToWait = new TimeSpan(days: 0, hours: 0, minutes: 0, seconds: waitTimeInSecs);
         DateTime waitTimeFromNow = DateTime.Now.Add(timeToWait);
 
-        currenMiniGameObject.SetActive(false);
+        currentMiniGameObject.SetActive(false);
         if(currentShotMiniGame) currentShotMiniGame.OnRoundFinish -= SetWaitTimeToUnlock;
 
         return waitTimeFromNow;
