@@ -46,7 +46,6 @@ public class CountdownText : MonoBehaviour
             onTimeEnd.Invoke();
         }
 
-        string timerString = string.Format("{0:0}:{1:00}", (int)currentTime / 60, currentTime % 60);
-        timeText.text = timerString;
+        timeText.text = string.Format("{0:0}:{1:00}", (int)currentTime / 60, currentTime % 60);
     }
 }

@@ -159,9 +159,7 @@ public class UnlockableObject : MonoBehaviour
         if (currentFillImage != null)
             return;
 
-        GameObject temp = Instantiate(newIcon, buildIconGroup.transform);
-        
-        currentFillImage = temp.GetComponent<ImageFill>();
+        currentFillImage = Instantiate(newIcon, buildIconGroup.transform).GetComponent<ImageFill>();
         if (currentFillImage)
         {
             currentFillImage.SetImage(buildIconSprite); 
@@ -258,8 +256,7 @@ public class UnlockableObject : MonoBehaviour
         string storedTimeStamp = PlayerPrefs.GetString(identifier + "State", "Locked") == "WaitingToBeUnlocked" ? PlayerPrefs.GetString(identifier + "UnlockTime", string.Empty) : PlayerPrefs.GetString(identifier + "AvailableTime", string.Empty);
 
         System.TimeSpan timeLeft = timeStampUnlock.GetTimeSpanLeft(storedTimeStamp);
-        int seconds = timeLeft.Minutes * 60 + timeLeft.Seconds;
-        return seconds;
+        return timeLeft.Minutes * 60 + timeLeft.Seconds;
     }
 
     private void ShowTimeLeft()
@@ -271,9 +268,7 @@ public class UnlockableObject : MonoBehaviour
 
 
         System.TimeSpan timeLeft = timeStampUnlock.GetTimeSpanLeft(storedTimeStamp);
-        string timerString = string.Format("{0:0}:{1:00}", timeLeft.Minutes, timeLeft.Seconds);
-
-        timeCountdownText.text = timerString;
+        timeCountdownText.text = string.Format("{0:0}:{1:00}", timeLeft.Minutes, timeLeft.Seconds);
     }
 
 
