@@ -141,7 +141,7 @@ public class RingManager : MonoBehaviour {
                 {
                     OnLeftRicochetUnityEvent.Invoke();
                 }
-                Shoot((Vector2)(transform.position - closest.transform.position).normalized * ricochetMoveSpeed, ricochetMoveTime);
+                Shoot((transform.position - closest.transform.position).normalized * ricochetMoveSpeed, ricochetMoveTime);
             }
         }
     }
